@@ -1,0 +1,9 @@
+namespace FT.TradingBL
+{
+    public class User
+    {
+        public string UserId;
+        public string UserName;
+        public bool IsLogonSuccess;
+    }
+}
