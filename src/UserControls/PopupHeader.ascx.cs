@@ -128,7 +128,7 @@ public class UserControls_PopupHeader : BaseUC
             {
                 // For WMS, only mobile devices get the mobile logo and chat button. Desktop WMS
                 // gets neither the chat markup nor the mobile logo.
-                if (FT.Utility.DetectMobileDevice(true) == true)
+                if (FT.Utility.DetectMobileDevice(true))
                 {
                     imgLogo.Src = IMAGESFolder + "logoM.gif";
                     if (ConfigManager.LIVEZILLA_SUPPORT == "ON")
