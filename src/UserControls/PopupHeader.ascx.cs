@@ -319,11 +319,9 @@ public class UserControls_PopupHeader : BaseUC
     {
         try
         {
-            string getVTSDetails = ConfigManager.VTS_FillDetail_Header;
-
             // A null setting throws here. The exception is caught and logged, leaving both
             // controls unchanged.
-            string[] strArray = getVTSDetails.Split('|');
+            string[] strArray = ConfigManager.VTS_FillDetail_Header.Split('|');
             if (strArray[0] == "ON")
             {
                 tphdrPop.Visible = false;
